@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using VellaLio;
 namespace VellaLio.FileConfOper
 {
-    public abstract class IA_FilePart : IVellaLio.IserchIF.Iserch
+    public abstract class IA_FilePart : Iserch
     {
         public abstract bool AddFileChild(TObjShowInfo PlayFileInfo);
         public abstract bool Remove(int Index);

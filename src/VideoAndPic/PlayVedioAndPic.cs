@@ -363,7 +363,7 @@ namespace VellaLio.VideoAndPic
                         if (this.PlayFile_List.GetObjNext() == null)
                         {
                             // In loop mode, moving past the last entry rewinds to the first.
-                            PlayFile_List.GoFirstObj();
+                            PlayFile_List.GoFirst();
                         }
                         break;
                     case PlayMode.Random:

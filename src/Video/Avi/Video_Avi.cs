@@ -151,8 +151,6 @@ namespace VellaLio.Video.Avi
                         rect = new Rectangle(0, Height / 2 + r, Width, DrawHeight);
                         g.DrawImage(MyBitmap, rect, rect, GraphicsUnit.Pixel);
 
-                        g.Dispose();
-
                         System.Threading.Thread.Sleep(SleepTime);
                     }
                 }

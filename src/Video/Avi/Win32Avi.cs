@@ -116,6 +116,13 @@ namespace VellaLio.Video.Avi
                 axWindowsMediaPlayer1.enableContextMenu = false; //右键功能暂停服务//
                 axWindowsMediaPlayer1.Ctlcontrols.play();
                 Play_state = PlayState.Runing;
+                try
+                {
+                    List_Event_OnPlayBegin.BeginInvoke(null, this);
+                }
+                catch
+                {
+                }
             }
             catch
             {

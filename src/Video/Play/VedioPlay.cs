@@ -6,7 +6,6 @@ using System.Threading;
 
 using VellaLio.Video.Avi;
 using VellaLio.Common;
-using VellaLio.Media;
 
 
 namespace VellaLio.Video.Play
@@ -120,6 +119,7 @@ namespace VellaLio.Video.Play
                     // second picture waits for the running wipe to end. The method returns true
                     // once the thread starts, not when drawing ends.
                     Thread thread = new Thread(new ParameterizedThreadStart(DrawPic));
+                    DrawIng = true;
                     thread.Start(s1);
                     return true;
                 }
@@ -447,7 +447,7 @@ namespace VellaLio.Video.Play
 
         private System.Windows.Forms.Timer timer1;
         private System.Windows.Forms.Panel panel1;
-        private videoPlayer videoPlayer1;
+        private Win32Avi videoPlayer1;
 
         /// <summary>
         /// 定义在容器中的组件列表 
@@ -475,7 +475,7 @@ namespace VellaLio.Video.Play
             this.components = new System.ComponentModel.Container();
             this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.panel1 = new System.Windows.Forms.Panel();
-            this.videoPlayer1 = new videoPlayer();
+            this.videoPlayer1 = new Win32Avi();
             this.SuspendLayout();
             // 
             // panel1
@@ -494,7 +494,10 @@ namespace VellaLio.Video.Play
             this.videoPlayer1.Name = "videoPlayer1";
             this.videoPlayer1.Size = new System.Drawing.Size(390, 257);
             this.videoPlayer1.TabIndex = 0;
+            this.videoPlayer1.PlayIsBegin += new VideoEvent.OnPlayBegin(this.avi1_PlayIsBegin);
             this.videoPlayer1.PlayIsEnd += new VideoEvent.OnPlayEnd(this.videoPlayer1_PlayIsEnd);
+            this.videoPlayer1.PlayIsPasued += new VideoEvent.OnPlayPasued(this.avi1_PlayIsPasued);
+            this.videoPlayer1.PlayIsStoped += new VideoEvent.OnPlayStoped(this.avi1_PlayIsStoped);
             // 
             // VedioPlay
             // 
