@@ -5,10 +5,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using Xunit;
-
-// Windows Forms under Mono wants one UI thread: no test runs beside another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace VellaLio.Tests
 {
