@@ -66,10 +66,10 @@ namespace VellaLio.FileConfOper
         /// </summary>
         public override object GetObjIndex(int index)
         {
-            if (index < 0 || index >= FileList.Count)
-                return null;
-            CurrentIndex = index;
-            return FileList[index];
+            TObjShowInfo m = GetFileInfo(index);
+            if (m != null)
+                CurrentIndex = index;
+            return m;
         }
 
         /// <summary>
