@@ -66,7 +66,7 @@ namespace VellaLio
 
             if (timer1.Interval > MinInterval)
             {
-                timer1.Interval = timer1.Interval -timer1.Interval / 3 * 2;
+                timer1.Interval = Math.Max(MinInterval, timer1.Interval -timer1.Interval / 3 * 2);
             }
             
         }

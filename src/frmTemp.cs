@@ -425,14 +425,15 @@ namespace VellaLio
         protected virtual void CheckTimeOut()
         { 
             // Checked on every tick, so NotifyUnActivity is raised again on each tick while idle.
-            // Handlers run through BeginInvoke on a pool thread and must marshal before touching
+            // Each handler runs through BeginInvoke on a pool thread and must marshal before touching
             // controls.
             if (GetLastInputTime() > timeout)
             {
                 PannelTools.Visible = false;
                 PannelTop.Visible = false;
 
-                if (NotifyUnActivity != null) NotifyUnActivity.BeginInvoke(null,this);
+                if (NotifyUnActivity != null)
+                    foreach (Action a in NotifyUnActivity.GetInvocationList()) a.BeginInvoke(null,this);
             }
             else
             {
@@ -452,8 +453,8 @@ namespace VellaLio
 
         private void timer_Load_Tick(object sender, EventArgs e)
         {
-            // Disabled first so setup runs once even if Instance throws; the wait panel is hidden
-            // either way.
+            // Disabled first so setup runs once even if Instance throws; the error is shown and the
+            // wait panel is hidden either way.
             timer_Load.Enabled = false;
             //初始化
             try
@@ -461,8 +462,9 @@ namespace VellaLio
                 Instance();
                 if (EssOnLoad != null) EssOnLoad();
             }
-            catch
+            catch (Exception ee)
             {
+                MessageBox.Show(ee.Message);
             }
             waitFrm1.Visible = false;
         }

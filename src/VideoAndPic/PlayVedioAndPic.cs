@@ -181,16 +181,17 @@ namespace VellaLio.VideoAndPic
             // list while this file starts.
             this.BusyFlag = true;
             this.timer1.Enabled = false;
-            // The name is appended to FilePath with no separator, so FPath must end with its
-            // directory separator.
-            if (!File.Exists(this.FilePath + ss.PicName))
+            // The name is joined to FilePath with Path.Combine, so FPath may end with its directory
+            // separator or not.
+            if (!File.Exists(Path.Combine(this.FilePath, ss.PicName)))
             {
                 try
                 {
-                    // The handler runs asynchronously on a thread-pool thread. With no subscriber,
-                    // or more than one, BeginInvoke throws and the exception is swallowed. StopAll
-                    // then leaves timer1 off, so playback halts at the missing file.
-                    this.EssOnFileIsNull.BeginInvoke(this.FilePath, ss.PicName, null, this);
+                    // Each handler runs asynchronously on a thread-pool thread. With no subscriber
+                    // the call throws and the exception is swallowed. StopAll then leaves timer1
+                    // off, so playback halts at the missing file.
+                    foreach (DlgFileIsThere d in this.EssOnFileIsNull.GetInvocationList())
+                        d.BeginInvoke(this.FilePath, ss.PicName, null, this);
                 }
                 catch
                 {
@@ -272,9 +273,9 @@ namespace VellaLio.VideoAndPic
                 if (!vedioPlay1.DrawIng || ((TObjShowInfo)PlayList.GetCurrentObj()).ShowType != 1)
                 {
                     if (FileType == 2)
-                        PlayFlag = this.vedioPlay1.Play(this.FilePath + FileName, FileType);
+                        PlayFlag = this.vedioPlay1.Play(Path.Combine(this.FilePath, FileName), FileType);
                     else
-                        PlayFlag = this.vedioPlay1.Play(this.FilePath + FileName, FileType);
+                        PlayFlag = this.vedioPlay1.Play(Path.Combine(this.FilePath, FileName), FileType);
 
                 }
                 else

@@ -65,9 +65,10 @@ namespace VellaLio.Tests
             Ui.Wait(450);
             Assert.Equal(0, clicks);
             Assert.True(Ui.Pump(() => clicks == 1, 1000));
-            // The interval falls from 600 to 200 and then to 68 ms.
+            // The interval falls from 600 to 200 and then stops at Min_Interval, 100 ms.
             Ui.Wait(600);
             Assert.True(clicks >= 4, clicks + " clicks");
+            Assert.Equal(100, ((Timer)Ui.Member(button, "timer1")).Interval);
 
             Press(button, "OnMouseUp");
             int released = clicks;

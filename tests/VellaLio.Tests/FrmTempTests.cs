@@ -20,8 +20,9 @@ namespace VellaLio.Tests
         [Fact]
         public void IdlePanelsHideAndShowAgainWithinTimeOut()
         {
-            bool notified = false;
+            bool notified = false, secondNotified = false;
             form.NotifyUnActivity += delegate { notified = true; };
+            form.NotifyUnActivity += delegate { secondNotified = true; };
             form.Show();
             Control top = (Control)Ui.Member(form, "PannelTop");
 
@@ -29,7 +30,7 @@ namespace VellaLio.Tests
             form.TimeOut = 200;
             form.TimerAutoBack = true;
             Assert.True(Ui.Pump(() => !top.Visible && !form.PannelTools.Visible, 5000));
-            Assert.True(Ui.Pump(() => notified, 2000));
+            Assert.True(Ui.Pump(() => notified && secondNotified, 2000));
 
             form.TimeOut = int.MaxValue;
             Assert.True(Ui.Pump(() => top.Visible && form.PannelTools.Visible, 2000));

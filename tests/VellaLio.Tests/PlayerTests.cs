@@ -141,6 +141,8 @@ namespace VellaLio.Tests
             Label label = (Label)Ui.Member(form, "label_LeftPageNo");
             Assert.True(Ui.Pump(() => label.Text == "01/12", 5000));
 
+            // A folder as the designer's folder editor gives it, with no separator at its end.
+            player.FPath = folder.TrimEnd(Path.DirectorySeparatorChar);
             player.PlayFile_List.GetObjIndex(2);
             player.Play();
             Assert.True(Ui.Pump(() => label.Text == "03/12", 5000));

@@ -33,6 +33,7 @@ namespace VellaLio.Tests
             player.PlayIsPasued += delegate { lock (events) events.Add("paused"); };
             player.PlayIsStoped += delegate { lock (events) events.Add("stoped"); };
             player.PlayIsEnd += delegate { lock (events) events.Add("end"); };
+            player.PlayIsEnd += delegate { lock (events) events.Add("second end"); };
             Func<string, bool> raised = delegate(string name) { lock (events) return events.Contains(name); };
 
             Assert.True(player.Play(folder + Ui.Avi(folder, "a.avi", 300), 2));
@@ -42,9 +43,11 @@ namespace VellaLio.Tests
             Ui.Wait(600);
             Assert.False(raised("end"));
             Assert.True(player.PlayContinue());
-            Assert.True(Ui.Pump(() => raised("end"), 2000));
+            Assert.True(Ui.Pump(() => raised("end") && raised("second end"), 2000));
 
+            // A paused video stops too.
             Assert.True(player.Play(folder + "a.avi", 2));
+            Assert.True(player.Pause());
             Assert.True(player.Stop());
             Assert.True(Ui.Pump(() => raised("stoped"), 2000));
         }

@@ -174,6 +174,8 @@ namespace VellaLio.Video.Avi
             {
                 MyBitmap.Dispose();
                 MyBitmap = null;
+                g.Dispose();
+                g = null;
                 GC.Collect();
             }
             catch

@@ -118,7 +118,8 @@ namespace VellaLio.Video.Avi
                 Play_state = PlayState.Runing;
                 try
                 {
-                    List_Event_OnPlayBegin.BeginInvoke(null, this);
+                    foreach (VideoEvent.OnPlayBegin d in List_Event_OnPlayBegin.GetInvocationList())
+                        d.BeginInvoke(null, this);
                 }
                 catch
                 {
@@ -144,7 +145,8 @@ namespace VellaLio.Video.Avi
                 }
                 try
                 {
-                    List_Event_OnPlayPasued.BeginInvoke(null, this);
+                    foreach (VideoEvent.OnPlayPasued d in List_Event_OnPlayPasued.GetInvocationList())
+                        d.BeginInvoke(null, this);
                 }
                 catch 
                 { 
@@ -183,12 +185,13 @@ namespace VellaLio.Video.Avi
             try
             {
                 //Bug：如果设备视频已经播放完成，再执行Stop会导致WMP播放器崩溃
-                if (Play_state == PlayState.Runing)
+                if (Play_state == PlayState.Runing || Play_state == PlayState.Pasue)
                 {
                     axWindowsMediaPlayer1.Ctlcontrols.stop();
                     try
                     {
-                        List_Event_OnPlayStoped.BeginInvoke(null, this);
+                        foreach (VideoEvent.OnPlayStoped d in List_Event_OnPlayStoped.GetInvocationList())
+                            d.BeginInvoke(null, this);
                     }
                     catch { }
                 }
@@ -210,7 +213,8 @@ namespace VellaLio.Video.Avi
                 Play_state = PlayState.Stoped;
                 try
                 {
-                    List_Event_OnPlayEnd.BeginInvoke(null, this);
+                    foreach (VideoEvent.OnPlayEnd d in List_Event_OnPlayEnd.GetInvocationList())
+                        d.BeginInvoke(null, this);
                 }
                 catch 
                 { }

@@ -100,7 +100,8 @@ namespace VellaLio.Video.Play
             {
                 // The panel is cleared to black and hidden before the video starts. If PlayVideo
                 // fails, the panel stays hidden and the player's visibility is unchanged.
-                panel1.CreateGraphics().Clear(Color.Black);
+                using (Graphics PanelGraphics = panel1.CreateGraphics())
+                    PanelGraphics.Clear(Color.Black);
                 panel1.Visible = false;
                 if (videoPlayer1.PlayVideo(s1.PicName))
                 {
@@ -195,16 +196,26 @@ namespace VellaLio.Video.Play
         private void DrawPic(object obj)
         {
             // Only one DrawPic thread draws at a time, because each holds the lock on this control
-            // while drawing.
+            // while drawing. The lock is released and DrawIng cleared even when drawing throws.
             Monitor.Enter(this);
-            using (IA_areaDraw ia_AreaDraw = TDrawFactory.GetDrawObj())
+            try
             {
-                ia_AreaDraw.Init(((SowObj)obj).PicName, ((SowObj)obj).P1.Width, ((SowObj)obj).P1.Height, ((SowObj)obj).DrawHeight, ((SowObj)obj).StopTime, ((SowObj)obj).P1);
-                // DrawIng is passed by reference so the drawing object can update the public flag
-                // that panel1_Paint and PlayVedioAndPic read.
-                ia_AreaDraw.DrawGraphics(ref DrawIng);
+                using (IA_areaDraw ia_AreaDraw = TDrawFactory.GetDrawObj())
+                {
+                    ia_AreaDraw.Init(((SowObj)obj).PicName, ((SowObj)obj).P1.Width, ((SowObj)obj).P1.Height, ((SowObj)obj).DrawHeight, ((SowObj)obj).StopTime, ((SowObj)obj).P1);
+                    // DrawIng is passed by reference so the drawing object can update the public flag
+                    // that panel1_Paint and PlayVedioAndPic read.
+                    ia_AreaDraw.DrawGraphics(ref DrawIng);
+                }
             }
-            Monitor.Exit(this);
+            catch
+            {
+                DrawIng = false;
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
             GC.Collect();
         }
 
@@ -226,10 +237,10 @@ namespace VellaLio.Video.Play
                 if (this.PlayIsEnd != null)
                 {
 
-                    // BeginInvoke runs handlers on a thread-pool thread, so a handler that touches
-                    // controls must marshal back to the UI thread. With more than one subscriber
-                    // it throws, and the exception is swallowed.
-                    this.PlayIsEnd.BeginInvoke(null, this);
+                    // BeginInvoke runs each handler on a thread-pool thread, so a handler that
+                    // touches controls must marshal back to the UI thread.
+                    foreach (VideoEvent.OnPlayEnd d in this.PlayIsEnd.GetInvocationList())
+                        d.BeginInvoke(null, this);
                 }
             }
             catch
@@ -246,7 +257,8 @@ namespace VellaLio.Video.Play
             {
                 if (this.PlayIsBegin != null)
                 {
-                    this.PlayIsBegin.BeginInvoke(null, this);
+                    foreach (VideoEvent.OnPlayBegin d in this.PlayIsBegin.GetInvocationList())
+                        d.BeginInvoke(null, this);
                 }
             }
             catch
@@ -263,7 +275,8 @@ namespace VellaLio.Video.Play
             {
                 if (this.PlayIsPasued != null)
                 {
-                    this.PlayIsPasued.BeginInvoke(null, this);
+                    foreach (VideoEvent.OnPlayPasued d in this.PlayIsPasued.GetInvocationList())
+                        d.BeginInvoke(null, this);
                 }
             }
             catch
@@ -280,7 +293,8 @@ namespace VellaLio.Video.Play
             {
                 if (this.PlayIsStoped != null)
                 {
-                    this.PlayIsStoped.BeginInvoke(null, this);
+                    foreach (VideoEvent.OnPlayStoped d in this.PlayIsStoped.GetInvocationList())
+                        d.BeginInvoke(null, this);
                 }
             }
             catch
@@ -317,9 +331,10 @@ namespace VellaLio.Video.Play
             // A 1600x900 picture in an 800x600 panel gives ratios 2.0 and 1.5. It scales by 2.0 to
             // 800x450, placed at (0, 75).
             Image TempImg;
+            Bitmap MyBitmap = null;
             try
             {
-                Bitmap MyBitmap = new Bitmap(FileName);
+                MyBitmap = new Bitmap(FileName);
 
                 float WidthRatio = 0.00001f;
                 float HeightRatio = 0.0001f;
@@ -362,7 +377,9 @@ namespace VellaLio.Video.Play
             }
             catch
             {
-                // Any failure returns null, including an unreadable file or a zero panel size.
+                // Any failure returns null, including an unreadable file or a zero panel size. The
+                // loaded picture is released, so the file is not left locked.
+                if (MyBitmap != null) MyBitmap.Dispose();
                 return null;
             }
             return TempImg;
@@ -392,6 +409,7 @@ namespace VellaLio.Video.Play
                     Image wb3 = InitImage(TempPlayFileName, panel1.Width, panel1.Height);
                     Rectangle obj2 = new Rectangle(0, 0, wb3.Width, wb3.Height);
                     e.Graphics.DrawImage(wb3, obj2, obj2, GraphicsUnit.Pixel);
+                    wb3.Dispose();
                 }
             }
             catch
@@ -435,7 +453,8 @@ namespace VellaLio.Video.Play
                 if (this.PlayIsEnd != null)
                 {
 
-                    this.PlayIsEnd.BeginInvoke(null, this);
+                    foreach (VideoEvent.OnPlayEnd d in this.PlayIsEnd.GetInvocationList())
+                        d.BeginInvoke(null, this);
                 }
             }
             catch
