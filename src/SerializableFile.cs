@@ -73,7 +73,7 @@ namespace VellaLio
                  if (stream != null)
                      stream.Close();
                  MessageBox.Show(er.Message);
-                 return (T)(T)Activator.CreateInstance(typeof(T));
+                 return (T)Activator.CreateInstance(typeof(T));
              }
 
         }

@@ -22,7 +22,7 @@ namespace VellaLio
         public VellaLio.FileConfOper.TObjShowInfo DesSerialization(System.Xml.Linq.XElement xchn)
         {
             VellaLio.FileConfOper.TObjShowInfo m = new VellaLio.FileConfOper.TObjShowInfo();
-            m.ShowType = int.Parse(xchn.Attribute("type").Value.ToString());
+            m.ShowType = int.Parse(xchn.Attribute("type").Value);
             m.SPicOrVideoFile_Name = xchn.Attribute("name").Value;
             return m;
         }

@@ -255,10 +255,9 @@ namespace VellaLio
         {
             try
             {
-                DlgShowMsg u1 = new DlgShowMsg(ShowMsg1);
                 // The label is only touched on the UI thread. Failures, such as the handle already
                 // being gone while closing, are swallowed.
-                this.Invoke(u1, new object[] { msg });
+                this.Invoke(new DlgShowMsg(ShowMsg1), new object[] { msg });
             }
             catch { }
         }
@@ -301,8 +300,7 @@ namespace VellaLio
         {
             try
             {
-                DlgRightShowMsg du1 = new DlgRightShowMsg(AddTipMsg);
-                this.Invoke(du1, new object[] { msg, Times });
+                this.Invoke(new DlgRightShowMsg(AddTipMsg), new object[] { msg, Times });
             }
             catch (Exception ee)
             {

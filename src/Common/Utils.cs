@@ -68,7 +68,7 @@ namespace VellaLio.Common
                         str += Convert.ToString(Convert.ToInt32(bytes[i]), 16);
                 }
             }
-            catch (Exception ex)
+            catch
             { }
 
             return str;

@@ -80,18 +80,16 @@ namespace VellaLio.Video.Avi
                 Pic_Name = FileName;
                 Bitmap pb = new Bitmap(PicName);
                 //求出缩小的最大倍数
-                float ratioW = 0.00001f;
-                float ratioH = 0.0001f;
                 // Scale by the larger ratio so both sides fit the panel and the aspect ratio is
                 // kept. For example, a 1600x900 picture on an 800x600 panel gives ratioW 2 and
                 // ratioH 1.5, so it is drawn at 800x450.
-                ratioW = (float)pb.Width / PanelWidth;
-                ratioH = (float)pb.Height / PanelHeight;
+                float ratioW = (float)pb.Width / PanelWidth;
+                float ratioH = (float)pb.Height / PanelHeight;
 
                 int rw = 0;
                 int rh = 0;
 
-                if (ratioW - ratioH > 0) { { rw = Convert.ToInt32(pb.Width / ratioW); rh = Convert.ToInt32(pb.Height / ratioW); } }
+                if (ratioW - ratioH > 0) { rw = Convert.ToInt32(pb.Width / ratioW); rh = Convert.ToInt32(pb.Height / ratioW); }
                 else { rw = Convert.ToInt32(pb.Width / ratioH); rh = Convert.ToInt32(pb.Height / ratioH); }
 
                 MyBitmap = new Bitmap(PanelWidth, PanelHeight);
@@ -129,11 +127,6 @@ namespace VellaLio.Video.Avi
         {
             try
             {
-                //计算居中位置
-                int cx = 0; int cy = 0;
-                cx = (Screen.AllScreens[0].WorkingArea.Width - Width) / 2;
-                cy = (Screen.AllScreens[0].WorkingArea.Height - Height) / 2;
-
                 //横向绘图(即第一个参数为0) 
                 int r = 0;
                 // The using disposes MyBitmap when the effect ends, so each Init allows only one
@@ -200,13 +193,10 @@ namespace VellaLio.Video.Avi
         {
             try
             {
-                int cx;int cy;int  r;
+                int r;
                 Rectangle rect2;
                 using (MyBitmap)
                 {
-                    cx = 0;cy = 0;
-                    cx = (Screen.AllScreens[0].WorkingArea.Width - Width) / 2;
-                    cy = (Screen.AllScreens[0].WorkingArea.Height - Height) / 2;
                     r = 0;
                     while (r <= Height / 2 + DrawHeight)
                     {
@@ -243,12 +233,9 @@ namespace VellaLio.Video.Avi
         {
             try
             {
-                int cx; int cy; int r;
+                int r;
                 using (MyBitmap)
                 {
-                    cx = 0; cy = 0;
-                    cx = (Screen.AllScreens[0].WorkingArea.Width - Width) / 2;
-                    cy = (Screen.AllScreens[0].WorkingArea.Height - Height) / 2;
                     r = 0;
                     while (r <= Height / 2 + DrawHeight)
                     {

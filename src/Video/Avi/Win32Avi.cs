@@ -227,9 +227,7 @@ namespace VellaLio.Video.Avi
             if (this.axWindowsMediaPlayer1.playState == WMPLib.WMPPlayState.wmppsStopped)
             {
                 // 视频播放结束或者播放停止
-                  Win32Avi.PlayEndOk pl = new Win32Avi.PlayEndOk(this.PlayEnd);
-
-                this.Invoke(pl);
+                this.Invoke(new PlayEndOk(this.PlayEnd));
             }
         }
         #endregion

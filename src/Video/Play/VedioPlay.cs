@@ -124,7 +124,7 @@ namespace VellaLio.Video.Play
                     thread.Start(s1);
                     return true;
                 }
-                catch (Exception ex)
+                catch
                 {
                     return false;
                 }
@@ -336,11 +336,8 @@ namespace VellaLio.Video.Play
             {
                 MyBitmap = new Bitmap(FileName);
 
-                float WidthRatio = 0.00001f;
-                float HeightRatio = 0.0001f;
-
-                WidthRatio = (float)MyBitmap.Width / PanelWidth;
-                HeightRatio = (float)MyBitmap.Height / PanelHeight;
+                float WidthRatio = (float)MyBitmap.Width / PanelWidth;
+                float HeightRatio = (float)MyBitmap.Height / PanelHeight;
 
                 int width = 0;
                 int height = 0;
