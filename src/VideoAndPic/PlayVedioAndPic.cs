@@ -272,11 +272,7 @@ namespace VellaLio.VideoAndPic
                 // even though nothing has started yet.
                 if (!vedioPlay1.DrawIng || ((TObjShowInfo)PlayList.GetCurrentObj()).ShowType != 1)
                 {
-                    if (FileType == 2)
-                        PlayFlag = this.vedioPlay1.Play(Path.Combine(this.FilePath, FileName), FileType);
-                    else
-                        PlayFlag = this.vedioPlay1.Play(Path.Combine(this.FilePath, FileName), FileType);
-
+                    PlayFlag = this.vedioPlay1.Play(Path.Combine(this.FilePath, FileName), FileType);
                 }
                 else
                 {
