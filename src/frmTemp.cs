@@ -81,9 +81,7 @@ namespace VellaLio
         /// <param name="value"></param>
         public void SetTimer(bool value)
         {
-            #region MyRegion
             timer_Load.Enabled = value;
-            #endregion
         }
         #region 构造函数
         public frmTemp()
@@ -204,7 +202,7 @@ namespace VellaLio
             this.PlayVediaoAndPic1.Sleep_Time = 10;
             this.PlayVediaoAndPic1.Stretch = false;
             this.PlayVediaoAndPic1.TabIndex = 10;
-            this.PlayVediaoAndPic1.OnMsg += new VellaLio.VideoAndPic.OnMSg_PicNum(this.vedioAndPic1_OnMsg);
+            this.PlayVediaoAndPic1.OnMsg += new VellaLio.VideoAndPic.OnMSg_PicNum(this.PlayVediaoAndPic1_OnMsg);
             this.PlayVediaoAndPic1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PlayVediaoAndPic1_MouseDown);
             // 
             // frmTemp
@@ -220,8 +218,8 @@ namespace VellaLio
             this.Name = "frmTemp";
             this.Text = "主窗体";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
-            this.Load += new System.EventHandler(this.frmMain_Load);
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmMain_FormClosing);
+            this.Load += new System.EventHandler(this.frmTemp_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmTemp_FormClosing);
             this.PannelTop.ResumeLayout(false);
             this.PannelTop.PerformLayout();
             this.ResumeLayout(false);
@@ -229,7 +227,7 @@ namespace VellaLio
         #endregion
 
         #region 窗体载入事件
-        private void frmMain_Load(object sender, EventArgs e)
+        private void frmTemp_Load(object sender, EventArgs e)
         {
             // Wait panel centred horizontally and placed a third of the way down.
             waitFrm1.Left = (this.Width - waitFrm1.Width) / 2;
@@ -250,8 +248,8 @@ namespace VellaLio
 
         #endregion
 
-        #region vedioAndPic1控件的事件
-        private void vedioAndPic1_OnMsg(string msg)
+        #region PlayVediaoAndPic1控件的事件
+        private void PlayVediaoAndPic1_OnMsg(string msg)
         {
             try
             {
@@ -362,7 +360,7 @@ namespace VellaLio
         #endregion
 
         #region 关闭程序事件
-        private void frmMain_FormClosing(object sender, FormClosingEventArgs e)
+        private void frmTemp_FormClosing(object sender, FormClosingEventArgs e)
         {
             try
             {
@@ -441,7 +439,7 @@ namespace VellaLio
         }
         #endregion
 
-        #region 暂时不清楚表示什么
+        #region 播放区鼠标按下事件
         private void PlayVediaoAndPic1_MouseDown(object sender, MouseEventArgs e)
         {
         }

@@ -251,7 +251,7 @@ namespace VellaLio.Video.Play
         /// <summary>
         /// 播放开始
         /// </summary>
-        private void avi1_PlayIsBegin()
+        private void videoPlayer1_PlayIsBegin()
         {
             try
             {
@@ -269,7 +269,7 @@ namespace VellaLio.Video.Play
         /// <summary>
         /// 暂停播放
         /// </summary>
-        private void avi1_PlayIsPasued()
+        private void videoPlayer1_PlayIsPasued()
         {
             try
             {
@@ -287,7 +287,7 @@ namespace VellaLio.Video.Play
         /// <summary>
         /// 停止播放
         /// </summary>
-        private void avi1_PlayIsStoped()
+        private void videoPlayer1_PlayIsStoped()
         {
             try
             {
@@ -510,10 +510,10 @@ namespace VellaLio.Video.Play
             this.videoPlayer1.Name = "videoPlayer1";
             this.videoPlayer1.Size = new System.Drawing.Size(390, 257);
             this.videoPlayer1.TabIndex = 0;
-            this.videoPlayer1.PlayIsBegin += new VideoEvent.OnPlayBegin(this.avi1_PlayIsBegin);
+            this.videoPlayer1.PlayIsBegin += new VideoEvent.OnPlayBegin(this.videoPlayer1_PlayIsBegin);
             this.videoPlayer1.PlayIsEnd += new VideoEvent.OnPlayEnd(this.videoPlayer1_PlayIsEnd);
-            this.videoPlayer1.PlayIsPasued += new VideoEvent.OnPlayPasued(this.avi1_PlayIsPasued);
-            this.videoPlayer1.PlayIsStoped += new VideoEvent.OnPlayStoped(this.avi1_PlayIsStoped);
+            this.videoPlayer1.PlayIsPasued += new VideoEvent.OnPlayPasued(this.videoPlayer1_PlayIsPasued);
+            this.videoPlayer1.PlayIsStoped += new VideoEvent.OnPlayStoped(this.videoPlayer1_PlayIsStoped);
             // 
             // VedioPlay
             // 
